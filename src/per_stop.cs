@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class per_stop : MonoBehaviour {
+	private stops st;
+	// Use this for initialization
+	void Start () {
+		st = GameObject.FindGameObjectWithTag ("stops").GetComponent<stops>();
+		int levelx = PlayerPrefs.GetInt ("selected_levels", 0);
+		// selected_levels is 0-based from load6; above 0 the vehicle starts one unit above the
+		// previous stop.
+		if(levelx > 0) {
+			transform.position = new Vector3 (st.stop [levelx-1].transform.position.x, st.stop [levelx-1].transform.position.y + 1, st.stop [levelx-1].transform.position.z);
+		}
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	public void OnTriggerEnter(Collider col){
+		Debug.Log ("hh");
+		if (col.gameObject.tag == "stop") {
+			st.count ++;
+			st.change_stop();
+			Debug.Log ("hh");
+			}
+	}
+}
