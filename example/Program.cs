@@ -4,6 +4,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 public static class Program
 {
@@ -47,7 +48,21 @@ public static class Program
 					GameObject a = find(w[1]), b = find(w[2]);
 					if (a != null && b != null) Engine.touch(a, b);
 					break;
-				default: click(find(w[0]), w[1], w.Skip(2).Select(n => (object)int.Parse(n)).ToArray()); break;
+				case "auto_game":
+				var st = obj("stops", tag: "stops").AddComponent<stops>();
+				st.stop = Enumerable.Range(0, 5).Select(i => obj("stop" + i, tag: "stop", z: 20 * i + 20)).ToArray();
+				st.text = obj("message", false);
+				st.t = st.text.AddComponent<Text>();
+				obj("player", tag: "player").AddComponent<per_stop>();
+				obj("arrow", x: 30).AddComponent<arrow>();
+				var traffic = obj("traffic").AddComponent<TRAFFIC>();
+				traffic.vehicles = new[] { "car", "bus", "truck", "van" }.Select(n => prefab(n, "traffic")).ToArray();
+				foreach (var v in traffic.vehicles) v.AddComponent<move>();
+				traffic.objects = Enumerable.Range(0, 9).Select(i => obj("spawn" + i, x: -10 * i, z: 15 * i)).ToArray();
+				for (int i = 0; i < 9; i++) traffic.objects[i].transform.rotation = Quaternion.Euler(0, 40 * i, 0);
+				obj("building", tag: "building", x: -100);
+				break;
+			default: click(find(w[0]), w[1], w.Skip(2).Select(n => (object)int.Parse(n)).ToArray()); break;
 			}
 		}
 		catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException)
@@ -78,16 +93,25 @@ public static class Program
 		Console.WriteLine("scene " + Engine.scene);
 		foreach (var g in Engine.objects.Where(g => g.activeSelf))
 		{
-			var t = g.GetComponent<UnityEngine.UI.Text>();
+			var t = g.GetComponent<Text>();
 			Console.WriteLine($"  {g.name} at {g.transform.position} facing {g.transform.forward}" + (t != null ? $" \"{t.text}\"" : ""));
 		}
 		Console.WriteLine("saved " + string.Join(", ", PlayerPrefs.saved.Select(p => p.Key + " " + p.Value)));
 	}
 
-	static GameObject obj(string name, bool active = true)
+	static GameObject obj(string name, bool active = true, string tag = "Untagged", float x = 0, float z = 0)
 	{
-		var g = new GameObject(name);
+		var g = new GameObject(name) { tag = tag };
+		g.transform.position = new Vector3(x, 0, z);
 		g.SetActive(active);
+		return g;
+	}
+
+	// A template outside the scene, as a prefab is.
+	static GameObject prefab(string name, string tag)
+	{
+		var g = obj(name, tag: tag);
+		Engine.objects.Remove(g);
 		return g;
 	}
 
@@ -102,6 +126,20 @@ public static class Program
 				var levels = obj("levels").AddComponent<auto_menu>();
 				levels.images = Enumerable.Range(0, 5).Select(i => obj("lock" + i)).ToArray();
 				levels.auto = obj("loading", false);
+				break;
+			case "auto_game":
+				var st = obj("stops", tag: "stops").AddComponent<stops>();
+				st.stop = Enumerable.Range(0, 5).Select(i => obj("stop" + i, tag: "stop", z: 20 * i + 20)).ToArray();
+				st.text = obj("message", false);
+				st.t = st.text.AddComponent<Text>();
+				obj("player", tag: "player").AddComponent<per_stop>();
+				obj("arrow", x: 30).AddComponent<arrow>();
+				var traffic = obj("traffic").AddComponent<TRAFFIC>();
+				traffic.vehicles = new[] { "car", "bus", "truck", "van" }.Select(n => prefab(n, "traffic")).ToArray();
+				foreach (var v in traffic.vehicles) v.AddComponent<move>();
+				traffic.objects = Enumerable.Range(0, 9).Select(i => obj("spawn" + i, x: -10 * i, z: 15 * i)).ToArray();
+				for (int i = 0; i < 9; i++) traffic.objects[i].transform.rotation = Quaternion.Euler(0, 40 * i, 0);
+				obj("building", tag: "building", x: -100);
 				break;
 			default:
 				Console.WriteLine($"scene {scene} is outside this code: it loads empty");

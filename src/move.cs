@@ -9,8 +9,8 @@ public class move : MonoBehaviour {
 	}
 	
 	void Update () {
-            // Moves 3 units per second along local forward, independent of frame rate.
-            transform.Translate(0, 0, 3 * Time.deltaTime);
+            // Moves speed units per second along local forward, independent of frame rate.
+            transform.Translate(0, 0, speed * Time.deltaTime);
     }
     /// <summary>
     /// Traffic removes itself on hitting a building or another vehicle.
