@@ -62,6 +62,27 @@ public static class Program
 				for (int i = 0; i < 9; i++) traffic.objects[i].transform.rotation = Quaternion.Euler(0, 40 * i, 0);
 				obj("building", tag: "building", x: -100);
 				break;
+			case "main_menu":
+				var ms = obj("menu").AddComponent<menu_script>();
+				foreach (var f in typeof(menu_script).GetFields().Where(f => f.FieldType == typeof(GameObject))) f.SetValue(ms, obj(f.Name));
+				ms.car = Enumerable.Range(0, 4).Select(i => obj("car" + i, i == 3)).ToArray();
+				foreach (var c in ms.car) c.AddComponent<rotate>();
+				ms.slider = ms.slider1.AddComponent<Slider>();
+				ms.slider.value = 0.5f;
+				break;
+			case "car_menu":
+				var m = obj("menu").AddComponent<menu>();
+				m.locked = obj("locked");
+				m.Play = obj("Play");
+				var showroom = obj("showroom").AddComponent<change_car>();
+				showroom.m = m;
+				showroom.right = obj("right");
+				showroom.left = obj("left");
+				for (int i = 1; i <= 4; i++) obj("marker" + i, tag: i.ToString());
+				break;
+			case "xuv_menu":
+				obj("xuv").AddComponent<xuv_menu>().text = obj("loading", false);
+				break;
 			default: click(find(w[0]), w[1], w.Skip(2).Select(n => (object)int.Parse(n)).ToArray()); break;
 			}
 		}
@@ -140,6 +161,27 @@ public static class Program
 				traffic.objects = Enumerable.Range(0, 9).Select(i => obj("spawn" + i, x: -10 * i, z: 15 * i)).ToArray();
 				for (int i = 0; i < 9; i++) traffic.objects[i].transform.rotation = Quaternion.Euler(0, 40 * i, 0);
 				obj("building", tag: "building", x: -100);
+				break;
+			case "main_menu":
+				var ms = obj("menu").AddComponent<menu_script>();
+				foreach (var f in typeof(menu_script).GetFields().Where(f => f.FieldType == typeof(GameObject))) f.SetValue(ms, obj(f.Name));
+				ms.car = Enumerable.Range(0, 4).Select(i => obj("car" + i, i == 3)).ToArray();
+				foreach (var c in ms.car) c.AddComponent<rotate>();
+				ms.slider = ms.slider1.AddComponent<Slider>();
+				ms.slider.value = 0.5f;
+				break;
+			case "car_menu":
+				var m = obj("menu").AddComponent<menu>();
+				m.locked = obj("locked");
+				m.Play = obj("Play");
+				var showroom = obj("showroom").AddComponent<change_car>();
+				showroom.m = m;
+				showroom.right = obj("right");
+				showroom.left = obj("left");
+				for (int i = 1; i <= 4; i++) obj("marker" + i, tag: i.ToString());
+				break;
+			case "xuv_menu":
+				obj("xuv").AddComponent<xuv_menu>().text = obj("loading", false);
 				break;
 			default:
 				Console.WriteLine($"scene {scene} is outside this code: it loads empty");

@@ -138,4 +138,119 @@ public class JobTests
 		Program.run("wait 1");
 		Assert.Equal(at, v[1].transform.position.ToString());
 	}
+
+	static void run(params string[] lines) { foreach (var line in lines) Program.run(line); }
+	static float spin(string car) => Program.find(car).GetComponent<rotate>().x;
+
+	[Fact]
+	public void choosing_a_car_browses_and_selects_an_unlocked_one()
+	{
+		PlayerPrefs.SetFloat("dist", 60);
+		Program.start("main_menu");
+		Assert.True(shown("car3") && !shown("car0") && spin("car3") == 0);
+		run("menu Play");
+		Assert.True(shown("car0") && !shown("car3") && shown("left") && shown("right"));
+		Assert.Contains("interstitial shown", output.ToString());
+		run("menu right_c", "menu right_c", "menu right_c", "menu right_c");
+		Assert.True(shown("car3") && !shown("car2") && shown("locked"));
+		run("menu left_c", "menu select_car");
+		Assert.True(shown("car2") && !shown("locked") && shown("tracks"));
+		Assert.Equal(2, PlayerPrefs.GetInt("car", -1));
+		Assert.Contains("banner", output.ToString());
+	}
+
+	[Fact]
+	public void a_locked_car_is_not_selected()
+	{
+		Program.start("main_menu");
+		run("menu Play", "menu right_c", "menu select_car");
+		Assert.True(shown("locked") && !shown("tracks"));
+		Assert.Equal(-1, PlayerPrefs.GetInt("car", -1));
+	}
+
+	[Fact]
+	public void each_track_is_saved_and_opens_game2()
+	{
+		for (int n = 1; n <= 3; n++)
+		{
+			Program.start("main_menu");
+			run("menu track" + n);
+			Assert.Equal(n, PlayerPrefs.GetInt("track", 0));
+			Assert.Equal("game2", Engine.scene);
+		}
+	}
+
+	[Fact]
+	public void settings_sound_home_and_exit()
+	{
+		Program.start("main_menu");
+		var home = Program.find("car3").transform.position.ToString();
+		run("menu settings_c", "menu controls");
+		Assert.True(shown("slider1") && !shown("play"));
+		Assert.Equal(0.5f, PlayerPrefs.GetFloat("controls", 0));
+		run("menu mute_c");
+		Assert.True(shown("mute") && !shown("unmute") && PlayerPrefs.GetInt("sound", -1) == 0);
+		run("menu unmute_c");
+		Assert.True(!shown("mute") && shown("unmute") && PlayerPrefs.GetInt("sound", -1) == 1);
+		run("menu Play", "menu right_c", "menu right_c", "menu right_c", "menu Main_menu");
+		Assert.True(shown("car3") && shown("play") && !shown("slider1") && spin("car3") == 0);
+		Assert.Equal(home, Program.find("car3").transform.position.ToString());
+		run("menu exit_c");
+		Assert.True(Engine.quit);
+	}
+
+	[Fact]
+	public void a_browsed_car_spins_about_its_upright_axis()
+	{
+		Program.start("main_menu");
+		run("menu Play", "menu right_c", "menu right_c", "menu right_c");
+		var before = Program.find("car3").transform.forward;
+		run("wait 4.5");
+		var after = Program.find("car3").transform.forward;
+		Assert.Equal(90, (MathF.Atan2(after.x, after.z) - MathF.Atan2(before.x, before.z)) * 180 / MathF.PI, 1);
+		Assert.Equal(0, after.y, 3);
+	}
+
+	[Fact]
+	public void the_showroom_slides_between_markers_and_selects_a_car()
+	{
+		Program.start("car_menu");
+		var showroom = Program.find("showroom").transform;
+		run("showroom change_right");
+		Assert.True(shown("left") && shown("right"));
+		var x = showroom.position.x;
+		run("wait 1");
+		Assert.Equal(x + 10, showroom.position.x, 3);
+		run("touch showroom marker2", "wait 1");
+		x = showroom.position.x;
+		Assert.True(shown("left") && shown("right"));
+		run("showroom change_left");
+		Assert.True(!shown("left") && !shown("right"));
+		Assert.Equal(x - 1, showroom.position.x, 3);
+		Assert.Equal(3, Program.find("menu").GetComponent<menu>().cur_car);
+		run("touch showroom marker3", "menu select_car");
+		Assert.Equal(3, PlayerPrefs.GetInt("car", 0));
+		Assert.Equal("game", Engine.scene);
+	}
+
+	[Fact]
+	public void the_showroom_locks_cars_beyond_the_distance()
+	{
+		PlayerPrefs.SetFloat("distance", 120);
+		Program.start("car_menu");
+		run("touch showroom marker4");
+		Assert.True(shown("locked") && !shown("Play"));
+		run("touch showroom marker3");
+		Assert.True(!shown("locked") && shown("Play"));
+	}
+
+	[Fact]
+	public void xuv_menu_shows_loading_and_opens_xuv()
+	{
+		Program.start("xuv_menu");
+		var loading = Program.find("loading");
+		run("xuv Play_xuv");
+		Assert.True(loading.activeSelf);
+		Assert.Equal("xuv", Engine.scene);
+	}
 }
