@@ -48,42 +48,7 @@ public static class Program
 					GameObject a = find(w[1]), b = find(w[2]);
 					if (a != null && b != null) Engine.touch(a, b);
 					break;
-				case "auto_game":
-				var st = obj("stops", tag: "stops").AddComponent<stops>();
-				st.stop = Enumerable.Range(0, 5).Select(i => obj("stop" + i, tag: "stop", z: 20 * i + 20)).ToArray();
-				st.text = obj("message", false);
-				st.t = st.text.AddComponent<Text>();
-				obj("player", tag: "player").AddComponent<per_stop>();
-				obj("arrow", x: 30).AddComponent<arrow>();
-				var traffic = obj("traffic").AddComponent<TRAFFIC>();
-				traffic.vehicles = new[] { "car", "bus", "truck", "van" }.Select(n => prefab(n, "traffic")).ToArray();
-				foreach (var v in traffic.vehicles) v.AddComponent<move>();
-				traffic.objects = Enumerable.Range(0, 9).Select(i => obj("spawn" + i, x: -10 * i, z: 15 * i)).ToArray();
-				for (int i = 0; i < 9; i++) traffic.objects[i].transform.rotation = Quaternion.Euler(0, 40 * i, 0);
-				obj("building", tag: "building", x: -100);
-				break;
-			case "main_menu":
-				var ms = obj("menu").AddComponent<menu_script>();
-				foreach (var f in typeof(menu_script).GetFields().Where(f => f.FieldType == typeof(GameObject))) f.SetValue(ms, obj(f.Name));
-				ms.car = Enumerable.Range(0, 4).Select(i => obj("car" + i, i == 3)).ToArray();
-				foreach (var c in ms.car) c.AddComponent<rotate>();
-				ms.slider = ms.slider1.AddComponent<Slider>();
-				ms.slider.value = 0.5f;
-				break;
-			case "car_menu":
-				var m = obj("menu").AddComponent<menu>();
-				m.locked = obj("locked");
-				m.Play = obj("Play");
-				var showroom = obj("showroom").AddComponent<change_car>();
-				showroom.m = m;
-				showroom.right = obj("right");
-				showroom.left = obj("left");
-				for (int i = 1; i <= 4; i++) obj("marker" + i, tag: i.ToString());
-				break;
-			case "xuv_menu":
-				obj("xuv").AddComponent<xuv_menu>().text = obj("loading", false);
-				break;
-			default: click(find(w[0]), w[1], w.Skip(2).Select(n => (object)int.Parse(n)).ToArray()); break;
+				default: click(find(w[0]), w[1], w.Skip(2).Select(n => (object)int.Parse(n)).ToArray()); break;
 			}
 		}
 		catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException)
