@@ -19,9 +19,10 @@ public class AdManager : MonoBehaviour
 	// Update is 	called once per frame
 	void Update () {
 		// bc is 0 after show_banner or show_video; the interstitial shows on the first frame it is
-		// ready, then bc returns to 1.
+		// ready, then bc returns to 1 and the next one loads.
 		if(admob.Admob.Instance().isInterstitialReady() && bc==0){
 			admob.Admob.Instance().showInterstitial();
+			admob.Admob.Instance().loadInterstitial();
 			bc=1;
 		}
 	}

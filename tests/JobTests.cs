@@ -35,11 +35,9 @@ public class JobTests
 		Program.run("ads show_banner");
 		Assert.Contains("banner defaultBanner at TOP_CENTER", output.ToString());
 		Assert.Contains("interstitial shown", output.ToString());
-		Assert.False(Admob.Instance().isInterstitialReady());
 		Program.run("ads show_video");
-		Admob.Instance().loadInterstitial();
 		Program.run("wait 0.1");
-		Assert.False(Admob.Instance().isInterstitialReady());
+		Assert.Equal(2, output.ToString().Split("interstitial shown").Length - 1);
 	}
 
 	[Fact]
