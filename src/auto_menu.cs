@@ -10,8 +10,8 @@ public class auto_menu : MonoBehaviour {
 		level = PlayerPrefs.GetInt ("levels",0);
 		for(int i=0;i<images.Length;i++){
 			
-			// Hidden below the saved level; index 0 is always hidden.
-			if(i < level || i==0){
+			// Hidden up to the saved level, as load6(i+1) plays it; index 0 is always hidden.
+			if(i <= level || i==0){
 				images[i].SetActive(false);
 			}else{
 				images[i].SetActive(true);

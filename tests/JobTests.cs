@@ -46,8 +46,8 @@ public class JobTests
 		PlayerPrefs.SetInt("levels", 2);
 		Program.start("auto scene");
 		Assert.Contains("banner", output.ToString());
-		Assert.False(shown("lock0") || shown("lock1"));
-		Assert.True(shown("lock2") && shown("lock4"));
+		Assert.False(shown("lock0") || shown("lock1") || shown("lock2"));
+		Assert.True(shown("lock3") && shown("lock4"));
 		var loading = Program.find("loading");
 		Program.run("levels load6 3");
 		Assert.True(loading.activeSelf);
