@@ -9,8 +9,10 @@ public GameObject f;
 	
 	// Update is called once per frame
 	void Update () {
-	// Re-found each frame, following whichever object now holds the stop tag.
+	// Re-found each frame, following whichever object now holds the stop tag;
+	// none is left once the game is cleared.
 	f = GameObject.FindGameObjectWithTag ("stop");
-		transform.LookAt(f.transform);
+		if (f != null)
+			transform.LookAt(f.transform);
 	}
 }

@@ -7,9 +7,12 @@ public class per_stop : MonoBehaviour {
 		st = GameObject.FindGameObjectWithTag ("stops").GetComponent<stops>();
 		int levelx = PlayerPrefs.GetInt ("selected_levels", 0);
 		// selected_levels is 0-based from load6; above 0 the vehicle starts one unit above the
-		// previous stop.
+		// previous stop, and its own stop is the active one.
 		if(levelx > 0) {
 			transform.position = new Vector3 (st.stop [levelx-1].transform.position.x, st.stop [levelx-1].transform.position.y + 1, st.stop [levelx-1].transform.position.z);
+			st.count = levelx;
+			st.stop [0].SetActive (false);
+			st.stop [levelx].SetActive (true);
 		}
 	}
 	

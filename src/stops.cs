@@ -18,8 +18,8 @@ public class stops : MonoBehaviour {
         {
             stop[i].SetActive(false);
         }
-        // Needs at least one stop; only the first one starts visible.
-        stop[0].SetActive(true);
+        // Needs at least one stop; only stop[count] starts visible (per_stop sets count).
+        stop[count].SetActive(true);
 	}
 
     public void change_stop()
@@ -40,11 +40,13 @@ public class stops : MonoBehaviour {
 
     IEnumerator texting()
     {
-        // The message and the saved "levels" use the count at the moment the coroutine starts.
+        // The message and the saved "levels" use the count at the moment the coroutine starts;
+        // "levels" is only raised, so replaying an earlier level keeps the progress.
         int co = count;
         string s = "level " + co + " Cleared";
         t.text = s;
-        PlayerPrefs.SetInt("levels", co);
+        if (co > PlayerPrefs.GetInt("levels", 0))
+            PlayerPrefs.SetInt("levels", co);
         text.SetActive(true);
         yield return new WaitForSeconds(3);
         text.SetActive(false);

@@ -87,14 +87,21 @@ public class JobTests
 	public void hidden_stops_are_ignored_and_the_last_clears_the_game_from_the_selected_level()
 	{
 		PlayerPrefs.SetInt("selected_levels", 2);
+		PlayerPrefs.SetInt("levels", 4);
 		Program.start("auto_game");
 		Assert.Equal("(0.0, 1.0, 40.0)", Program.find("player").transform.position.ToString());
+		Assert.True(shown("stop2") && !shown("stop0"));
+		Program.run("touch player stop0");
 		Program.run("touch player stop2");
-		Assert.True(shown("stop0") && !shown("stop2"));
+		Assert.True(shown("stop3") && !shown("stop2"));
+		Assert.Equal("level 3 Cleared", Program.find("message").GetComponent<UnityEngine.UI.Text>().text);
+		Assert.Equal(4, PlayerPrefs.GetInt("levels", 0));
 		for (int i = 0; i < 5; i++) Program.run("touch player stop" + i);
 		Assert.Equal("game cleared", Program.find("message").GetComponent<UnityEngine.UI.Text>().text);
 		Assert.True(shown("message"));
 		Assert.Null(GameObject.FindGameObjectWithTag("stop"));
+		Program.run("wait 0.1");
+		Assert.DoesNotContain("Exception", output.ToString());
 	}
 
 	[Fact]
