@@ -78,6 +78,8 @@ public class menu_script : MonoBehaviour
         car[3].GetComponent<rotate>().x = 20;
         car[3].SetActive(false);
         car[0].SetActive(true);
+        cur_car = 0;
+        unlocked();
         locked.SetActive(false);
         play.SetActive(false);
         left.SetActive(true);

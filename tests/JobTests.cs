@@ -171,6 +171,9 @@ public class JobTests
 		run("menu Play", "menu right_c", "menu select_car");
 		Assert.True(shown("locked") && !shown("tracks"));
 		Assert.Equal(-1, PlayerPrefs.GetInt("car", -1));
+		run("menu Main_menu", "menu Play", "menu select_car");
+		Assert.True(shown("car0") && !shown("locked") && shown("tracks"));
+		Assert.Equal(0, PlayerPrefs.GetInt("car", -1));
 	}
 
 	[Fact]
