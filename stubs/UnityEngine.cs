@@ -138,7 +138,6 @@ namespace UnityEngine
 		public static float GetFloat(string key, float defaultValue) => saved.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
 		public static void SetInt(string key, int value) => saved[key] = value;
 		public static void SetFloat(string key, float value) => saved[key] = value;
-		public static void DeleteAll() => saved.Clear();
 	}
 
 	public static class Application

@@ -14,7 +14,7 @@ public class JobTests
 
 	public JobTests()
 	{
-		PlayerPrefs.DeleteAll();
+		PlayerPrefs.saved.Clear();
 		Console.SetOut(output);
 	}
 
