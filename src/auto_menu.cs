@@ -24,12 +24,12 @@ public class auto_menu : MonoBehaviour {
 	void Update () {
 	
 	}
-	public void load6(int xc){
+	public void load6(int level_number){
 		GameObject.FindGameObjectWithTag ("add").GetComponent<AdManager> ().show_banner ();
-		// xc is 1-based: xc 3 needs a level of at least 2 and saves 2.
-		if(xc-1<=level){
+		// level_number is 1-based: level_number 3 needs a level of at least 2 and saves 2.
+		if(level_number-1<=level){
 			auto.SetActive(true);
-			PlayerPrefs.SetInt("selected_levels",xc-1);
+			PlayerPrefs.SetInt("selected_levels",level_number-1);
 			Application.LoadLevel("auto_game");
 		}
 	}

@@ -5,14 +5,14 @@ public class per_stop : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		st = GameObject.FindGameObjectWithTag ("stops").GetComponent<stops>();
-		int levelx = PlayerPrefs.GetInt ("selected_levels", 0);
+		int selected_level = PlayerPrefs.GetInt ("selected_levels", 0);
 		// selected_levels is 0-based from load6; above 0 the vehicle starts one unit above the
 		// previous stop, and its own stop is the active one.
-		if(levelx > 0) {
-			transform.position = new Vector3 (st.stop [levelx-1].transform.position.x, st.stop [levelx-1].transform.position.y + 1, st.stop [levelx-1].transform.position.z);
-			st.count = levelx;
+		if(selected_level > 0) {
+			transform.position = new Vector3 (st.stop [selected_level-1].transform.position.x, st.stop [selected_level-1].transform.position.y + 1, st.stop [selected_level-1].transform.position.z);
+			st.count = selected_level;
 			st.stop [0].SetActive (false);
-			st.stop [levelx].SetActive (true);
+			st.stop [selected_level].SetActive (true);
 		}
 	}
 	
