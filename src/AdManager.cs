@@ -4,7 +4,7 @@ using admob;
 
 public class AdManager : MonoBehaviour
 {
-	private int bc=1;
+	private int interstitial_shown=1;
 	private  bool b = true;
 	public static AdManager Instance {get;set;}
 	// Use this for initialization
@@ -18,19 +18,19 @@ public class AdManager : MonoBehaviour
 	}
 	// Update is 	called once per frame
 	void Update () {
-		// bc is 0 after show_banner or show_video; the interstitial shows on the first frame it is
-		// ready, then bc returns to 1 and the next one loads.
-		if(admob.Admob.Instance().isInterstitialReady() && bc==0){
+		// interstitial_shown is 0 after show_banner or show_video; the interstitial shows on the first
+		// frame it is ready, then interstitial_shown returns to 1 and the next one loads.
+		if(admob.Admob.Instance().isInterstitialReady() && interstitial_shown==0){
 			admob.Admob.Instance().showInterstitial();
 			admob.Admob.Instance().loadInterstitial();
-			bc=1;
+			interstitial_shown=1;
 		}
 	}
 	public void show_banner(){
 		admob.Admob.Instance().showBannerRelative(admob.AdSize.Banner, admob.AdPosition.TOP_CENTER, 4, "defaultBanner");
-		bc = 0;
+		interstitial_shown = 0;
 	}
 	public void show_video(){
-		bc = 0;
+		interstitial_shown = 0;
 	}
 }
