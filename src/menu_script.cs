@@ -14,7 +14,7 @@ public class menu_script : MonoBehaviour
     public GameObject[] car;
     float dis;
     public int cont;
-    Vector3 c3;
+    Vector3 showcase_position;
     public Slider slider;
     int can_select = 1;   //to choose a car
 
@@ -32,7 +32,7 @@ public class menu_script : MonoBehaviour
         locked.SetActive(false);
         tracks.SetActive(false);
         // Saved so Main_menu can put the showcase car back where it started.
-        c3 = car[3].transform.position;
+        showcase_position = car[3].transform.position;
         play.SetActive(true);
         slider1.SetActive(false);
         left.SetActive(false);
@@ -198,7 +198,7 @@ public class menu_script : MonoBehaviour
         car[0].SetActive(false);
         car[2].SetActive(false);
         car[3].GetComponent<rotate>().x = 0;
-        car[3].transform.position = c3;
+        car[3].transform.position = showcase_position;
         locked.SetActive(false);
         play.SetActive(true);
         left.SetActive(false);
