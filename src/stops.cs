@@ -42,11 +42,9 @@ public class stops : MonoBehaviour {
     {
         // The message and the saved "levels" use the count at the moment the coroutine starts;
         // "levels" is only raised, so replaying an earlier level keeps the progress.
-        int co = count;
-        string s = "level " + co + " Cleared";
-        t.text = s;
-        if (co > PlayerPrefs.GetInt("levels", 0))
-            PlayerPrefs.SetInt("levels", co);
+        t.text = "level " + count + " Cleared";
+        if (count > PlayerPrefs.GetInt("levels", 0))
+            PlayerPrefs.SetInt("levels", count);
         text.SetActive(true);
         yield return new WaitForSeconds(3);
         text.SetActive(false);
