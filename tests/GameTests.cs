@@ -7,12 +7,12 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each job through the start's own scenes and command handling; the engine's state is static.
-public class JobTests
+// Each part of the game through the start's own scenes and command handling; the engine's state is static.
+public class GameTests
 {
 	StringWriter output = new StringWriter();
 
-	public JobTests()
+	public GameTests()
 	{
 		PlayerPrefs.saved.Clear();
 		Console.SetOut(output);
