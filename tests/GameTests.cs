@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using admob;
 using UnityEngine;
 using Xunit;
 
